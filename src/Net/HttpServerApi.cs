@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using FenteNor.Cafe.Windows;
 using FenteNor.Cafe.Logging;
 
@@ -14,8 +15,20 @@ namespace FenteNor.Cafe.Net
         internal const uint NO_ERROR = 0;
         internal const uint HTTP_INITIALIZE_CONFIG = 0x00000002;
 
+        public HttpServerApi()
+        {
+            uint result = HttpApi.HttpInitialize(new HTTPAPI_VERSION(1, 0), HTTP_INITIALIZE_CONFIG, IntPtr.Zero);
+            if (result != NO_ERROR)
+                throw new Win32Exception((int)result);
+        }
+        public void Dispose()
+        {
+            HttpApi.HttpTerminate(HTTP_INITIALIZE_CONFIG, IntPtr.Zero);
+            GC.SuppressFinalize(this);
+        }
+
         /// <summary>
-        /// Runs on finalization and always terminates the HTTP API config initialization.
+        /// Runs on finalization, unless Dispose ran, and terminates the HTTP API config initialization.
         /// </summary>
         ~HttpServerApi()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Microsoft.Win32.SafeHandles;
 namespace FenteNor.Cafe.Windows
 {
@@ -19,6 +20,12 @@ namespace FenteNor.Cafe.Windows
                 return dpi;
             }
         }
+        [DllImport("user32.dll")]
+        internal static extern IntPtr GetDC(IntPtr hWnd);
+        [DllImport("user32.dll")]
+        internal static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+        [DllImport("gdi32.dll")]
+        internal static extern int GetDeviceCaps(IntPtr hdc, DeviceCaps nIndex);
     }
     public enum DeviceCaps : int
     {

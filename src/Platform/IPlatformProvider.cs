@@ -1,0 +1,9 @@
+namespace FenteNor.Cafe.Platform
+{
+    public interface IPlatformProvider
+    {
+        ICafeFileInfo CreateFileInfo(string fullName);
+        ICafeDirectoryInfo CreateDirectoryInfo(string fullName);
+        string CreateGuid();
+    }
+}
