@@ -1,0 +1,6 @@
+namespace FenteNor.Cafe.Model
+{
+    public interface IModelItem : IModel
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace FenteNor.Cafe.Model
+{
+    public interface IModelItemType
+    {
+        IModelPropertyType GetPropertyType(string propertyTypeId);
+        IModelItem CreateInstance(bool neverCommitted);
+    }
+}
