@@ -5,6 +5,7 @@ using FenteNor.Cafe.Logging;
 using FenteNor.Cafe.Model;
 using FenteNor.Cafe.Model.Serialize;
 using FenteNor.Cafe.Platform;
+using FenteNor.Cafe.Security;
 
 namespace Example
 {
@@ -72,6 +73,11 @@ namespace Example
             PrintKey("Changed");
             serializer.Delete(loaded, settingsProperty);
             PrintKey("Deleted");
+
+            // Firewall: remove a port and a program exception (here the stand-in prints them).
+            FirewallHelper firewallHelper = new FirewallHelper();
+            firewallHelper.RemovePortException("Example port", 8080);
+            firewallHelper.RemoveApplication("Example program", "/opt/example/Example.exe");
         }
 
         private static void PrintKey(string step)

@@ -1,3 +1,6 @@
+using System;
+using FenteNor.Cafe.Logging;
+
 namespace FenteNor.Cafe.Security
 {
     public partial class FirewallXPSP2Helper
@@ -17,6 +20,17 @@ namespace FenteNor.Cafe.Security
         static FirewallXPSP2Helper()
         {
             instance = new FirewallXPSP2Helper();
+        }
+        private FirewallXPSP2Helper()
+        {
+            try
+            {
+                fwMgr = new NetFwTypeLib.NetFwMgr();
+            }
+            catch (Exception x)
+            {
+                Log.Write(x);
+            }
         }
         #endregion
         #region Private
@@ -48,6 +62,14 @@ namespace FenteNor.Cafe.Security
                     return FwMgr.LocalPolicy.CurrentProfile.FirewallEnabled;
                 return false;
             }
+        }
+        public void RemovePortException(int localPort, NetFwTypeLib.NET_FW_IP_PROTOCOL_ protocol)
+        {
+            FwMgr.LocalPolicy.CurrentProfile.GloballyOpenPorts.Remove(localPort, protocol);
+        }
+        public void RemoveApplication(string fileFullName)
+        {
+            FwMgr.LocalPolicy.CurrentProfile.AuthorizedApplications.Remove(fileFullName);
         }
         #endregion
     }
