@@ -80,15 +80,12 @@ namespace FenteNor.Cafe.Logging
                 {
                     if(value==true)
                     {
-                        // Enabling with no logging key creates it with every level on and the
-                        // counter value written into the logging key itself, not the counter key.
+                        // Enabling with no logging key creates it with every level on.
                         if(registryKey==null)
                             CreateLogRegistrySettings();
                         else
-                        {
                             registryKey.SetValue(CafeRegistryConstants.ValueNameLogEnabled, 1, RegistryValueKind.DWord);
-                            ChangeCounter++;
-                        }
+                        ChangeCounter++;
                     }
                     else
                     {

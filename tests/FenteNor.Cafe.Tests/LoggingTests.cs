@@ -58,6 +58,8 @@ namespace FenteNor.Cafe.Tests
             LogRegistry logRegistry = NewLogRegistry();
             logRegistry.IsLoggingEnabled = true;
             Assert.True(logRegistry.IsLoggingEnabled);
+            // The first enable creates the logging key and moves the shared counter.
+            Assert.Equal(1, logRegistry.ChangeCounter);
             logRegistry.ReadLogSettingsFromRegistry(out bool enabled, out LogLevel logLevel, out int maxLogFileSize);
             Assert.True(enabled);
             Assert.Equal(LogLevel.Protocol | LogLevel.Errors | LogLevel.Warnings | LogLevel.EnterLeave | LogLevel.Info | LogLevel.Verbose, logLevel);
