@@ -140,6 +140,14 @@ namespace FenteNor.Cafe.Tests
             Assert.Null(OpenItemKey());
             Assert.Null(item.PersistenceObject);
             Assert.True(item.GetProperty("Name", null).MarkedForDelete);
+
+            // A key with subkeys goes with them; a key that is already gone is no error.
+            item = SaveNewItem("second", 1, false);
+            using (RegistryKey itemKey = OpenItemKey())
+                itemKey.CreateSubKey("Child").Close();
+            serializer.Delete(item, parentProperty);
+            Assert.Null(OpenItemKey());
+            serializer.Delete(item, parentProperty);
         }
 
         [Fact]

@@ -133,10 +133,9 @@ namespace FenteNor.Cafe.Model.Serialize
         {
             base.Delete(item, parentProperty);
 
-            // Items in a mass delete skip the per-item key removal; DeleteSubKey throws if the key
-            // has subkeys.
+            // Items in a mass delete skip the per-item key removal; the key goes with its subkeys.
             if (Enabled && !item.MarkedForMassDelete)
-                RegistryHive.DeleteSubKey(RegistryKeyFullName);
+                RegistryHive.DeleteSubKeyTree(RegistryKeyFullName, false);
         }
         public override void PreloadIdentifier(IModelItemInternal item, IModelPropertyInternal parentProperty, PersistenceObject persistenceObject)
         {
