@@ -81,6 +81,9 @@ namespace FenteNor.Cafe.Platform
                 for (int i = 0; i < parts.Length; i++)
                 {
                     string part = parts[i];
+                    // A trailing separator leaves an empty segment, which names no folder.
+                    if (i > 0 && part.Length == 0)
+                        continue;
                     // "C:" alone is a drive-relative path, so the separator is added to make
                     // Path.Combine treat it as a root.
                     if (part.EndsWith(":"))
@@ -100,7 +103,7 @@ namespace FenteNor.Cafe.Platform
         }
         private const uint FILE_ATTRIBUTE_NORMAL = 0x80;
         private const uint SHGFI_DISPLAYNAME = 0x200;
-        [DllImport("shell32")]
+        [DllImport("shell32", CharSet = CharSet.Auto)]
         private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, out SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]

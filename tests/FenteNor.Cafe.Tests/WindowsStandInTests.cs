@@ -60,6 +60,9 @@ namespace FenteNor.Cafe.Tests
         {
             Assert.Equal(Path.Combine(@"C:\", "Users", "Bob"), CafeDirectoryInfo.GetFolderDisplayName(@"C:\Users\Bob"));
             Assert.Equal(Path.Combine("C:", "Users", "Bob"), CafeDirectoryInfo.GetFolderDisplayName(@"C:\Users\Bob", true));
+            // A trailing separator adds no segment.
+            Assert.Equal(@"C:\", CafeDirectoryInfo.GetFolderDisplayName(@"C:\"));
+            Assert.Equal(Path.Combine(@"C:\", "Users"), CafeDirectoryInfo.GetFolderDisplayName(@"C:\Users\"));
         }
 
         [Fact]
