@@ -11,7 +11,7 @@ namespace FenteNor.Cafe.Platform
         {
             fileInfo = new FileInfo(fullName);
         }
-        #region ICafeFildeInfo Members
+        #region ICafeFileInfo Members
         public string FullName
         {
             get { return fileInfo.FullName; }

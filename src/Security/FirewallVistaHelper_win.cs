@@ -7,7 +7,7 @@ namespace FenteNor.Cafe.Security
         private static FirewallVistaHelper instance;
         private INetFwPolicy2 fwPolicy2;
         //
-        #region Singelton Instance
+        #region Singleton Instance
 
         public static FirewallVistaHelper Instance
         {

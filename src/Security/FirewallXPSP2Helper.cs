@@ -8,7 +8,7 @@ namespace FenteNor.Cafe.Security
         private static FirewallXPSP2Helper instance;
         private NetFwTypeLib.INetFwMgr fwMgr;
         //
-        #region Singelton Instance
+        #region Singleton Instance
 
         public static FirewallXPSP2Helper Instance
         {

@@ -12,7 +12,7 @@ using Xunit;
 namespace FenteNor.Cafe.Tests
 {
     /// <summary>
-    /// Jobs that call Windows DLLs, run here on the stand-ins in stubs/native.
+    /// Calls into Windows DLLs, run here on the stand-ins in stubs/native.
     /// </summary>
     public class WindowsStandInTests
     {
