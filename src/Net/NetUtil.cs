@@ -12,8 +12,7 @@ namespace FenteNor.Cafe.Net
             get
             {
                 IList<string> ipAddresses = new List<string>();
-                IPAddress[] IpAddressList = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
-                foreach (IPAddress ipAddress in IpAddressList)
+                foreach (IPAddress ipAddress in Dns.GetHostEntry(Dns.GetHostName()).AddressList)
                     if (ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                         ipAddresses.Add(ipAddress.ToString());
                 return ipAddresses;

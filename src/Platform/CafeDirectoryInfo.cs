@@ -123,11 +123,9 @@ namespace FenteNor.Cafe.Platform
         /// </summary>
         private static string GetDisplayName(string path)
         {
-            string displayName = "";
             SHFILEINFO shFileInfo;
-            IntPtr SHGetFileInfoRet = SHGetFileInfo(path, FILE_ATTRIBUTE_NORMAL, out shFileInfo, (uint)Marshal.SizeOf(typeof(SHFILEINFO)), SHGFI_DISPLAYNAME);
-            displayName = shFileInfo.szDisplayName;
-            return displayName;
+            SHGetFileInfo(path, FILE_ATTRIBUTE_NORMAL, out shFileInfo, (uint)Marshal.SizeOf(typeof(SHFILEINFO)), SHGFI_DISPLAYNAME);
+            return shFileInfo.szDisplayName;
         }
     }
 }

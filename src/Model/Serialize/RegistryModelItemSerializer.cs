@@ -87,10 +87,7 @@ namespace FenteNor.Cafe.Model.Serialize
                     if(persistenceObject!=null)
                         registryKey = persistenceObject.OuterPersistenceObject as RegistryKey;
                     else
-                    {
-                        string registryKeyFullName = RegistryKeyFullName;
-                        registryKey = RegistryHive.CreateSubKey(registryKeyFullName);
-                    }
+                        registryKey = RegistryHive.CreateSubKey(RegistryKeyFullName);
                     // Caches the key on the item so later calls skip the registry lookup.
                     item.PersistenceObject = registryKey;
                 }
@@ -116,9 +113,6 @@ namespace FenteNor.Cafe.Model.Serialize
             Log.WriteInput("parentProperty id", parentProperty.Id);
             if (Enabled && item != null)
             {
-                IModelPropertySerializer propertySerializer = parentProperty.PropertyType.PropertySerializer;
-                IModel parentModel = parentProperty.ParentObject;
-                //
                 // ensure parent object(s) exist.
                 GetCreatePersistenceObject(item, true);
                 //

@@ -43,8 +43,7 @@ namespace FenteNor.Cafe.Model.Serialize
             if(property.Modified||property.NeverCommitted)
             {
                 IModelItemInternal item = property.ParentObject as IModelItemInternal;
-                object persistenceObject = item.PersistenceObject;
-                RegistryKey registryKey = persistenceObject as RegistryKey;
+                RegistryKey registryKey = item.PersistenceObject as RegistryKey;
 
 				object regValue = CafeConvert.ToTechnicalDataType(property.Value, TechnicalDataType.Native, TechnicalDataType.Object, property.PropertyType.DataType, SourceDataType);
                 // Without an explicit kind, SetValue infers the registry type from the converted
