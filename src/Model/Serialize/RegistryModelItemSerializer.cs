@@ -81,7 +81,7 @@ namespace FenteNor.Cafe.Model.Serialize
                 registryKey = item.PersistenceObject as RegistryKey;
                 if(registryKey==null)
                 {
-                    IModelPropertyInternal property = item.ParentObject as IModelPropertyInternal;
+                    IModelPropertyInternal property = item.ParentObject;
                     // parent object
                     PersistenceObject persistenceObject = LoadPersistenceObject(property);
                     if(persistenceObject!=null)
@@ -133,7 +133,7 @@ namespace FenteNor.Cafe.Model.Serialize
         }
         public override void PreloadIdentifier(IModelItemInternal item, IModelPropertyInternal parentProperty, PersistenceObject persistenceObject)
         {
-            IModelPropertyInternal idProperty = item.GetProperty("C9E7033A-C611-4213-B6E0-3E1B7329C92B", null) as IModelPropertyInternal;
+            IModelPropertyInternal idProperty = item.GetProperty("C9E7033A-C611-4213-B6E0-3E1B7329C92B", null);
             if (idProperty != null)
             {
                 // The identifier is the hive name plus key path, so it is unique per registry
